@@ -1,0 +1,5 @@
+public enum TaskRewardType
+{
+    RewardCar,
+    RewardDiamound
+}
