@@ -855,17 +855,17 @@ public class AndroidSDK : MonoBehaviour
             //S系数
             if (pelmeVel.GetParamOf("Item_Speed_Weight") != string.Empty)
             {
-                GameDefine.Item_Gold_Weight = float.Parse(pelmeVel.GetParamOf("Item_Speed_Weight"));
+                GameDefine.Item_Speed_Weight = float.Parse(pelmeVel.GetParamOf("Item_Speed_Weight"));
             }
             //R系数
             if (pelmeVel.GetParamOf("Item_Repair_Weight") != string.Empty)
             {
-                GameDefine.Item_Gold_Weight = float.Parse(pelmeVel.GetParamOf("Item_Repair_Weight"));
+                GameDefine.Item_Repair_Weight = float.Parse(pelmeVel.GetParamOf("Item_Repair_Weight"));
             }
             //总系数
             if (pelmeVel.GetParamOf("Item_total_Weight") != string.Empty)
             {
-                GameDefine.Item_Gold_Weight = float.Parse(pelmeVel.GetParamOf("Item_total_Weight"));
+                GameDefine.Item_total_Weight = float.Parse(pelmeVel.GetParamOf("Item_total_Weight"));
             }
             //CD
             if (pelmeVel.GetParamOf("PlayerSpeedUpCD") != string.Empty)
@@ -875,7 +875,7 @@ public class AndroidSDK : MonoBehaviour
 
             if (pelmeVel.GetParamOf("EnemyDeathReward") != string.Empty)
             {
-                GameDefine.Item_Gold_Weight = int.Parse(pelmeVel.GetParamOf("EnemyDeathReward"));
+                GameDefine.EnemyDeathReward = int.Parse(pelmeVel.GetParamOf("EnemyDeathReward"));
             }
 
             if (pelmeVel.GetParamOf("ProvinceControl") != string.Empty)

@@ -13,7 +13,7 @@ public class ApplicationMain : MonoBehaviour {
     public bool IsStart;
     /// <summary>
     /// Without IsStart no state machine is created and Update skips ticking, but the Game Center
-    /// callback is registered either way.
+    /// and remote-parameter callbacks are registered either way.
     /// </summary>
     private void Start () {
         if (IsStart)
@@ -21,6 +21,7 @@ public class ApplicationMain : MonoBehaviour {
             stateMachine = new StateMachines.Application.ApplicationStateMachine();
         }
         GameCenterManager.Instance.SetGameCenterInitCallBack(GameCenterSignBack);
+        SDKTool.Instance.SetZYInfCallBack(ZYSDKCALLBACK);
 
     }
 	private void Update () {

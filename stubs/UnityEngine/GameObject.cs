@@ -184,10 +184,15 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> result = new List<T>();
-            CollectInChildren(transformComponent, includeInactive, result);
+            CollectOwn(result);
+            foreach (Transform child in transformComponent.children.ToArray())
+            {
+                CollectInChildren(child, includeInactive, result);
+            }
             return result.ToArray();
         }
 
+        /// <summary>The object searched is always included; its descendants only while active, unless includeInactive.</summary>
         private static void CollectInChildren<T>(Transform t, bool includeInactive, List<T> result)
         {
             if (!includeInactive && !t.go.activeInHierarchy)
@@ -234,7 +239,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Finds an active live object by name, or by a path of names from a root.</summary>
+        /// <summary>Finds an active live object by name.</summary>
         public static GameObject Find(string name)
         {
             foreach (Transform root in Engine.roots.ToArray())

@@ -257,9 +257,12 @@ namespace UnityEngine
             Write("Error: " + message);
         }
 
+        /// <summary>The exception and the frame it was thrown in.</summary>
         public static void LogException(Exception exception)
         {
-            Write("Error: " + exception);
+            string trace = exception.StackTrace ?? string.Empty;
+            int end = trace.IndexOf('\n');
+            Write("Error: " + exception.GetType().Name + ": " + exception.Message + " " + (end < 0 ? trace : trace.Substring(0, end)).Trim());
         }
 
         private static void Write(string line)

@@ -15,5 +15,6 @@ public class BootTests
         Harness.Run(1);
         Assert.Equal("40", Harness.TextOf("Canvas/UI_Gold/Gold"));
         Assert.Equal(40, PlayerPrefs.GetInt("DiamondCount"));
+        Harness.AssertNoErrors();
     }
 }

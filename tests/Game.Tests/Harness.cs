@@ -46,8 +46,18 @@ internal static class Harness
         return statics;
     }
 
+    private static StringWriter output;
+
+    /// <summary>What the game printed since the fresh start.</summary>
+    internal static string Output
+    {
+        get { return output.ToString(); }
+    }
+
     internal static string Fresh(string language = null, string parameters = null)
     {
+        output = new StringWriter();
+        Console.SetOut(output);
         string dataDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dataDir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
@@ -66,16 +76,33 @@ internal static class Harness
         return dataDir;
     }
 
-    /// <summary>Loads scene Main and runs frames until the lobby panel is open.</summary>
-    internal static void Boot(string language = null, string parameters = null)
+    /// <summary>Loads scene Main, with prefs as the saved PlayerPrefs file, and runs frames until the lobby panel is open
+    /// and has started.</summary>
+    internal static void Boot(string prefs = null, string language = null, string parameters = null)
     {
-        Fresh(language, parameters);
+        string dataDir = Fresh(language, parameters);
+        if (prefs != null)
+        {
+            File.WriteAllText(Path.Combine(dataDir, "PlayerPrefs.txt"), prefs);
+        }
         SceneManager.LoadScene("Main");
         for (int i = 0; i < 300 && !UIManager.Instance.IsOpend("UI_GameStart"); i++)
         {
             Engine.Frame(FrameTime);
         }
         Assert.True(UIManager.Instance.IsOpend("UI_GameStart"));
+        Engine.Frame(FrameTime);
+    }
+
+    /// <summary>The saved PlayerPrefs file, to start the game again on it.</summary>
+    internal static string SavedPrefs()
+    {
+        return File.ReadAllText(Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"));
+    }
+
+    internal static void AssertNoErrors()
+    {
+        Assert.DoesNotContain("Error:", Output);
     }
 
     internal static void Run(float seconds)
