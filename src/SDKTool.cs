@@ -273,6 +273,11 @@ public class SDKTool : MonoBehaviour
     public static bool Rate(string reteOk, SDKGameEvent<bool> callback)
     {
         if (HangUpGame) return false;
+        // Asks with the rating texts of GameDefine, which the remote parameters may replace.
+        if (Instance.IsTranslate())
+            Rate(GameDefine.RateTitleEN, GameDefine.RateTextEN, AndroidSDK.RateYesButEN, AndroidSDK.RateNoButEN, reteOk, callback);
+        else
+            Rate(GameDefine.RateTitleCN, GameDefine.RateTextCN, AndroidSDK.RateYesButCN, AndroidSDK.RateNoButCN, reteOk, callback);
         return true;
     }
     /// <summary>

@@ -7,7 +7,10 @@ public enum UnlockType
     Gold,
     PayRMB,
     LookVideo,
-    PayDiamond,
-    RateApp,
+    /// <summary>
+    /// 用钻石购买：与Gold是同一种解锁，配置表可写任一名字
+    /// </summary>
+    PayDiamond = Gold,
+    RateApp = 4,
     ShareInternet
 }
