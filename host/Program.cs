@@ -166,6 +166,10 @@ internal static class Program
         {
             foreach (Rigidbody body in root.GetComponentsInChildren<Rigidbody>())
             {
+                if (!body.gameObject.activeInHierarchy)
+                {
+                    continue;
+                }
                 Console.WriteLine(PathOf(body.transform) + " " + body.transform.position);
             }
         }

@@ -91,6 +91,8 @@ public class PlayerManager : MonoBehaviour
         if (!tempc.transform.Find("ProbeRange(Clone)")) {
             GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/Scene/ProbeRange"), tempc.transform);
         }
+        // The car is the current player before SetBody, so its probe is set up as the player's.
+        PlayerInfo.Instance.CurretPlayer = tempc;
         tempc.SetBody();
         // Dark blue-grey roof specular, about (0.031, 0.086, 0.133). Roof index 0 gets fully
         // transparent black instead.
@@ -109,8 +111,6 @@ public class PlayerManager : MonoBehaviour
         if (OnCreatPlayer != null) {
             OnCreatPlayer();
         }
-        // The current player is set after OnCreatPlayer handlers have run.
-        PlayerInfo.Instance.CurretPlayer = tempc;
         return tempc;
     }
     /// <summary>

@@ -33,6 +33,10 @@ internal class UI_GameEnd : AUIBase
 
         choice.onClick.AddListener(OnChoiceBtnClick);
 
+        Share.onClick.AddListener(ShareBtnClick);
+
+        video.onClick.AddListener(SeeVideo);
+
         GameSave.Instance.CurrentScoreShow += ShowCurrentScore;
         GameSave.Instance.BestScoreShow += ShowBestScore;
 
