@@ -54,11 +54,17 @@ internal static class Harness
         get { return output.ToString(); }
     }
 
+    private static string lastDataDir;
+
     internal static string Fresh(string language = null, string parameters = null)
     {
         output = new StringWriter();
         Console.SetOut(output);
-        string dataDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        if (lastDataDir != null)
+        {
+            Directory.Delete(lastDataDir, true);
+        }
+        string dataDir = lastDataDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dataDir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
         Environment.SetEnvironmentVariable("GAME_LANGUAGE", language);
@@ -73,6 +79,8 @@ internal static class Harness
         {
             field.SetValue(null, value is ICollection && ((ICollection)value).Count == 0 ? Activator.CreateInstance(value.GetType()) : value);
         }
+        // The same random numbers on every run, so spawns and drops do not make a test flaky.
+        typeof(UnityEngine.Random).GetField("generator", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new System.Random(7));
         return dataDir;
     }
 
