@@ -138,7 +138,7 @@ internal static class Program
             return;
         }
         scroll.content.localPosition = scroll.content.localPosition + new Vector3(dx, 0, 0);
-        PointerEventData data = new PointerEventData(EventSystem.current) { delta = new Vector2(dx, 0) };
+        PointerEventData data = new PointerEventData(EventSystem.current);
         foreach (IDragHandler handler in scroll.GetComponents<IDragHandler>())
         {
             handler.OnDrag(data);

@@ -19,12 +19,6 @@ namespace UnityEngine
             get { return go.transform; }
         }
 
-        public string tag
-        {
-            get { return go.tag; }
-            set { go.tag = value; }
-        }
-
         public override string name
         {
             get { return go.name; }

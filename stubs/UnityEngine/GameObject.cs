@@ -16,10 +16,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, false, true)
         {
         }
@@ -228,14 +224,6 @@ namespace UnityEngine
             foreach (Component c in components.ToArray())
             {
                 Messages.Send(c, methodName, value);
-            }
-        }
-
-        public void SendMessage(string methodName)
-        {
-            foreach (Component c in components.ToArray())
-            {
-                Messages.Send(c, methodName);
             }
         }
 

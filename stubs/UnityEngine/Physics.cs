@@ -131,7 +131,6 @@ namespace UnityEngine
     public struct ContactPoint
     {
         public Vector3 point;
-        public Vector3 normal;
     }
 
     public class Collision
@@ -139,25 +138,12 @@ namespace UnityEngine
         public Rigidbody rigidbody;
         public Collider collider;
         public Vector3 impulse;
-        public Vector3 relativeVelocity;
         public ContactPoint[] contacts;
-
-        public GameObject gameObject
-        {
-            get { return collider.gameObject; }
-        }
-
-        public Transform transform
-        {
-            get { return rigidbody != null ? rigidbody.transform : collider.transform; }
-        }
     }
 
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
 
         public Rigidbody rigidbody
         {
@@ -293,8 +279,8 @@ namespace UnityEngine
                 rb.velocity += normal * (impulse / rb.mass);
             }
             Vector3 point = ca + (cb - ca) * (a.Radius / (a.Radius + b.Radius));
-            Notify(a, "OnCollisionEnter", new Collision { rigidbody = rb, collider = b, impulse = normal * impulse, relativeVelocity = relative, contacts = new[] { new ContactPoint { point = point, normal = -normal } } });
-            Notify(b, "OnCollisionEnter", new Collision { rigidbody = ra, collider = a, impulse = -normal * impulse, relativeVelocity = -relative, contacts = new[] { new ContactPoint { point = point, normal = normal } } });
+            Notify(a, "OnCollisionEnter", new Collision { rigidbody = rb, collider = b, impulse = normal * impulse, contacts = new[] { new ContactPoint { point = point } } });
+            Notify(b, "OnCollisionEnter", new Collision { rigidbody = ra, collider = a, impulse = -normal * impulse, contacts = new[] { new ContactPoint { point = point } } });
         }
 
         /// <summary>Every collider whose bounding sphere reaches the sphere at origin.</summary>
@@ -303,10 +289,9 @@ namespace UnityEngine
             List<RaycastHit> hits = new List<RaycastHit>();
             foreach (Collider collider in ActiveColliders())
             {
-                float distance = Vector3.Distance(origin, collider.WorldCenter);
-                if (distance < radius + collider.Radius)
+                if (Vector3.Distance(origin, collider.WorldCenter) < radius + collider.Radius)
                 {
-                    hits.Add(new RaycastHit { collider = collider, point = collider.WorldCenter, distance = distance });
+                    hits.Add(new RaycastHit { collider = collider });
                 }
             }
             return hits.ToArray();

@@ -38,9 +38,7 @@ namespace UnityEngine
         L = 108,
         R = 114,
         Delete = 127,
-        Mouse0 = 323,
-        Mouse1 = 324,
-        Mouse2 = 325
+        Mouse0 = 323
     }
 
     public enum TouchPhase

@@ -10,7 +10,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        internal int renderCount;
 
         /// <summary>The enabled camera tagged MainCamera.</summary>
         public static Camera main
@@ -31,7 +30,6 @@ namespace UnityEngine
 
         public void Render()
         {
-            renderCount++;
         }
     }
 
@@ -77,11 +75,8 @@ namespace UnityEngine
 
     public class TrailRenderer : Renderer
     {
-        internal int clearCount;
-
         public void Clear()
         {
-            clearCount++;
         }
     }
 
@@ -91,11 +86,8 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        internal string lastPlayed;
-
         public bool Play(string animation)
         {
-            lastPlayed = animation;
             return true;
         }
     }
@@ -111,21 +103,9 @@ namespace UnityEngine
             colors[propertyName] = value;
         }
 
-        public Color GetColor(string propertyName)
-        {
-            Color value;
-            return colors.TryGetValue(propertyName, out value) ? value : Color.clear;
-        }
-
         public void SetTexture(string propertyName, Texture value)
         {
             textures[propertyName] = value;
-        }
-
-        public Texture GetTexture(string propertyName)
-        {
-            Texture value;
-            return textures.TryGetValue(propertyName, out value) ? value : null;
         }
 
         internal Material Copy()
@@ -145,8 +125,7 @@ namespace UnityEngine
 
     public enum TextureFormat
     {
-        RGB24 = 3,
-        RGBA32 = 4
+        RGB24 = 3
     }
 
     public class Texture2D : Texture

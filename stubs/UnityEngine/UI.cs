@@ -104,8 +104,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
-        public Vector2 delta;
-
         public PointerEventData(EventSystem eventSystem)
         {
         }
