@@ -5,27 +5,13 @@ namespace AssemblyCSharp
     /// <summary>
     /// 调试控制台：DebugCmdMgr的输出经由Debug打印
     /// </summary>
-    class DebugConsole
+    class DebugConsole : Singleton<DebugConsole>
     {
         public enum MessageType
         {
             Log,
             Command,
             Asserts
-        }
-
-        private static DebugConsole instance;
-
-        public static DebugConsole Instance
-        {
-            get
-            {
-                if (instance == null)
-                {
-                    instance = new DebugConsole();
-                }
-                return instance;
-            }
         }
 
         public bool IsOpenAll;

@@ -98,14 +98,14 @@ public class RoundTests
     {
         StartRound();
         ACarEnemy enemy = EnemyAhead(10);
-        Rigidbody other = enemy.CarMovement.Rigidbody;
-        other.mass = 3;
-        Player.OnCollisionEnter(new Collision { rigidbody = other, collider = enemy.GetComponent<Collider>(), impulse = new Vector3(0, 0, 30), contacts = new ContactPoint[1] });
+        enemy.CarMovement.Rigidbody.mass = 3;
+        Collision hit = new Collision { rigidbody = enemy.CarMovement.Rigidbody, collider = enemy.GetComponent<Collider>(), impulse = new Vector3(0, 0, 30), contacts = new ContactPoint[1] };
+        Player.OnCollisionEnter(hit);
         // 50 damage x (1 - 0.1 defence) x 30/15 impulse x 3/4 mass share
         Assert.Equal(100 - 68, Player.HP);
         Assert.True(Player.IsStun);
         Assert.False(Player.CarMovement.enabled);
-        Player.OnCollisionEnter(new Collision { rigidbody = other, collider = enemy.GetComponent<Collider>(), impulse = new Vector3(0, 0, 30), contacts = new ContactPoint[1] });
+        Player.OnCollisionEnter(hit);
         Assert.Equal(32, Player.HP);
         Harness.Run(0.6f);
         Assert.False(Player.IsStun);
