@@ -761,6 +761,7 @@ public class AndroidSDK : MonoBehaviour
             if (pelmeVel.GetParamOf("Video") != string.Empty)
             {
                 VIDEO = pelmeVel.GetParamOf("Video");
+                Call_InitVideoAd();
             }
             if (pelmeVel.GetParamOf("TimeRange") != string.Empty)
             {

@@ -163,6 +163,16 @@ public class GALRALOR_Share : MonoBehaviour
             imageUrl = Application.persistentDataPath + "/Screenshot.png";
             Debug.Log("*****截屏");
         }
+        try
+        {
+            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+            jo.Call("Share", imageUrl, shareTitle, shareUrl);
+        }
+        catch (System.Exception e)
+        {
+            Debug.LogError(e);
+        }
     }
     public void OnShareUrl()
     {

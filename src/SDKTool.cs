@@ -319,6 +319,7 @@ public class SDKTool : MonoBehaviour
         Debug.LogWarning("显示视频广告");
         if (Instance.inited)
         {
+            AndroidSDK.Instance.CAll_ShowVideoAd(new AndroidSDKGameEvent<bool>(callback));
         }
     }
     /// <summary>

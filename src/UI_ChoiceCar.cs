@@ -54,6 +54,7 @@ internal class UI_ChoiceCar : AUIBase
 		}
 		set
 		{
+			isCanSeeVideo = value;
 		}
 	}
 
@@ -119,6 +120,7 @@ internal class UI_ChoiceCar : AUIBase
 		confirmBtn.onClick.AddListener(OnConformBtnClick);
 
 		ADAddMoney.onClick.AddListener(CilckInterstitialAd);
+		videobtn.onClick.AddListener(OnVideoReward);
 
 		ColorBtns[0].onValueChanged.AddListener(OnBodyColorTogClick);
 		ColorBtns[1].onValueChanged.AddListener(OnRoofColorTogClick);

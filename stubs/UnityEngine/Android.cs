@@ -1,6 +1,8 @@
 // Stand-in for the game's Android side behind AndroidJavaClass/AndroidJavaObject: the activity shows
-// ads (answered as shown, by message to the object named AndroidSDK on the next frame), answers every
-// payment as failed (billing answers unpaid), prints toasts and quits; other calls print a line.
+// ads and videos (answered as shown, by message to the object named AndroidSDK on the next frame),
+// shares an image file (answered to GALRALOR_Share: "Success" when the file exists, else "Fail"),
+// answers every payment as failed (billing answers unpaid), prints toasts and quits; other calls
+// print a line.
 using System;
 using System.Collections.Generic;
 
@@ -34,16 +36,29 @@ namespace UnityEngine
                     Debug.Log("Platform: interstitial ad shown");
                     if ("1".Equals(args[0]))
                     {
-                        Answer("OnInterstitialAdClick", "1");
+                        Answer("AndroidSDK", "OnInterstitialAdClick", "1");
                     }
                     break;
                 case "ShowBannerAd":
                     Debug.Log("Platform: banner ad shown");
-                    Answer("BannerSuccessShow", "1");
+                    Answer("AndroidSDK", "BannerSuccessShow", "1");
+                    break;
+                case "InitVideoAd":
+                    Debug.Log("Platform: video ad loaded");
+                    Answer("AndroidSDK", "VideoInitSucc", "1");
+                    break;
+                case "ShowVideoAd":
+                    Debug.Log("Platform: video ad shown");
+                    Answer("AndroidSDK", "OnVideoAdCallBack", "1");
+                    break;
+                case "Share":
+                    string file = (string)args[0];
+                    Debug.Log("Platform: shared " + file);
+                    Answer("GALRALOR_Share", "ShareCallBack", System.IO.File.Exists(file) ? "Success" : "Fail");
                     break;
                 case "Pay":
                     Debug.Log("Platform: payment of " + args[0] + " for " + args[1] + " not made");
-                    Answer("PayCallBack", "fail");
+                    Answer("AndroidSDK", "PayCallBack", "fail");
                     break;
                 case "ShowToast":
                     Debug.Log("Toast: " + args[0]);
@@ -63,14 +78,14 @@ namespace UnityEngine
             return default(T);
         }
 
-        private static void Answer(string method, string value)
+        private static void Answer(string target, string method, string value)
         {
             Engine.Post(() =>
             {
-                GameObject sdk = GameObject.Find("AndroidSDK");
-                if (sdk != null)
+                GameObject receiver = GameObject.Find(target);
+                if (receiver != null)
                 {
-                    sdk.SendMessage(method, value);
+                    receiver.SendMessage(method, value);
                 }
             });
         }

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -163,20 +162,49 @@ public class GarageTests
     }
 
     [Fact]
-    public void ShareWritesTheScreenshotAndLeavesTheCarLocked()
+    public void AShareUnlocksTheCar()
     {
         OpenGarage("int CurrentCarId=4\n");
         Harness.Click("Canvas/UI_ChoiceCar/ShareUnlock");
         Harness.Run(0.2f);
-        byte[] png = File.ReadAllBytes(Path.Combine(Application.temporaryCachePath, "lastss.png"));
-        Assert.Equal(new byte[] { 137, 80, 78, 71 }, png[0..4]);
-        Assert.False(PropertyManager.Instance.IsGetThisCar(4));
+        Assert.True(PropertyManager.Instance.IsGetThisCar(4));
+        Assert.True(Shown("Confirm"));
     }
 
     [Fact]
-    public void VideoUnlockShowsHowManyAreLeft()
+    public void TheThirdVideoUnlocksTheCar()
     {
-        OpenGarage("int CurrentCarId=5\n");
+        OpenGarage("int CurrentCarId=5\n", "Video=1\n");
         Assert.Equal("3  LEFT", Harness.TextOf("Canvas/UI_ChoiceCar/VideoUnlock/Text"));
+        for (int left = 2; left > 0; left--)
+        {
+            Harness.Click("Canvas/UI_ChoiceCar/VideoUnlock");
+            Harness.Run(0.1f);
+            Assert.Equal(left + "  LEFT", Harness.TextOf("Canvas/UI_ChoiceCar/VideoUnlock/Text"));
+        }
+        Assert.False(PropertyManager.Instance.IsGetThisCar(5));
+        Harness.Click("Canvas/UI_ChoiceCar/VideoUnlock");
+        Harness.Run(0.1f);
+        Assert.True(PropertyManager.Instance.IsGetThisCar(5));
+    }
+
+    [Fact]
+    public void TheVideoButtonGivesDiamondsAndThenCountsDown()
+    {
+        OpenGarage(parameters: "Video=1\n");
+        Harness.Click("Canvas/UI_ChoiceCar/Video");
+        Harness.Run(1.2f);
+        Assert.Equal(60, GameSave.Instance.DiamondCount);
+        Assert.StartsWith("1:59:", Harness.TextOf("Canvas/UI_ChoiceCar/Video/CD"));
+    }
+
+    [Fact]
+    public void WithoutTheVideoParameterAVideoGivesNothing()
+    {
+        OpenGarage();
+        Harness.Click("Canvas/UI_ChoiceCar/Video");
+        Harness.Run(0.1f);
+        Assert.Equal(40, GameSave.Instance.DiamondCount);
+        Assert.Contains("VideoReWardCallBackFalse", Harness.Output);
     }
 }

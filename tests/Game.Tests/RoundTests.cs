@@ -285,17 +285,20 @@ public class RoundTests
     }
 
     [Fact]
-    public void EndScreenShareWritesTheCaptureAndVideoAsksTheSdk()
+    public void EndScreenShareAndVideoEachAddTheirDiamondsOnce()
     {
-        StartRound();
+        StartRound(parameters: "Video=1\n");
         Die();
         Harness.Run(0.1f);
         Harness.Click("Canvas/UI_GameEnd/Share");
         Harness.Run(0.2f);
         byte[] png = File.ReadAllBytes(Path.Combine(Application.temporaryCachePath, "lastss.png"));
         Assert.Equal(540, (png[16] << 24) | (png[17] << 16) | (png[18] << 8) | png[19]);
+        Assert.Equal(50, GameSave.Instance.DiamondCount);
+        Assert.False(Harness.Find<Button>("Canvas/UI_GameEnd/Share").Click());
         Harness.Click("Canvas/UI_GameEnd/Video");
-        Assert.Contains("显示视频广告", Harness.Output);
+        Harness.Run(0.1f);
+        Assert.Equal(70, GameSave.Instance.DiamondCount);
     }
 
     private static void SetAndroidSdkTime(string field, DateTime value)

@@ -181,8 +181,9 @@ public class SdkTests
         GALRALOR_Share.Instance.StartShotScreen(() => ok++, () => fail++);
         Harness.Run(0.2f);
         Assert.Equal(16, File.ReadAllBytes(file)[19]);
+        Assert.Contains("Platform: shared " + file, Harness.Output);
         GALRALOR_Share.Instance.ShareCallBack("Cancel");
-        Assert.Equal(1, ok);
+        Assert.Equal(2, ok);
         Assert.Equal(2, fail);
     }
 
