@@ -37,6 +37,8 @@ internal class UI_GameEnd : AUIBase
 
         video.onClick.AddListener(SeeVideo);
 
+        Rate.onClick.AddListener(RateBtn);
+
         GameSave.Instance.CurrentScoreShow += ShowCurrentScore;
         GameSave.Instance.BestScoreShow += ShowBestScore;
 
@@ -119,6 +121,7 @@ internal class UI_GameEnd : AUIBase
 
     private void RateBtn()
     {
+        AndroidSDK.Instance.Rate(new AndroidSDKGameEvent<bool>(RateBack), true);
     }
 
     private void ShareBtnClick()

@@ -30,6 +30,7 @@ internal class UI_Setting : AUIBase
         shock[0].onClick.AddListener(() => { GameSave.Instance.GameShock = false; });
         shock[1].onClick.AddListener(() => { GameSave.Instance.GameShock = true; });
         exit.onClick.AddListener(OnExit);
+        rate.onClick.AddListener(OnRate);
         // Runs once. The title is not re-localized on later openings.
         InternationalizationFit();
     }
@@ -53,6 +54,7 @@ internal class UI_Setting : AUIBase
 
     private void OnRate()
     {
+        AndroidSDK.Instance.Rate(new AndroidSDKGameEvent<bool>(Rate), true);
     }
 
     private void Rate(bool result)

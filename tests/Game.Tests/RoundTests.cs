@@ -301,6 +301,25 @@ public class RoundTests
         Assert.Equal(70, GameSave.Instance.DiamondCount);
     }
 
+    [Fact]
+    public void APlayersRatePressShowsTheDialogThatTheAutomaticPromptWasRefused()
+    {
+        StartRound();
+        Die();
+        Assert.Contains("评价不能展示", Harness.Output);
+        Assert.DoesNotContain("Rating dialog", Harness.Output);
+        Harness.Click("Canvas/UI_GameEnd/Rate");
+        Harness.Run(0.1f);
+        Assert.Equal("True", PlayerPrefs.GetString("IsRated"));
+
+        Harness.Click("Canvas/UI_GameEnd/ReStart");
+        Harness.Run(0.1f);
+        Harness.Click("Canvas/UI_GameStart/Setting");
+        Harness.Run(0.1f);
+        Harness.Click("Canvas/UI_Setting/Rate");
+        Assert.Equal(2, Harness.Output.Split("Rating dialog: RATE").Length - 1);
+    }
+
     private static void SetAndroidSdkTime(string field, DateTime value)
     {
         typeof(AndroidSDK).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(AndroidSDK.Instance, value);
