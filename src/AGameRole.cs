@@ -197,7 +197,9 @@ internal class AGameRole : AEntity, IItemAchieve
                     // segments. The player always starts with 5.
                     ChangeBody(UnityEngine.Random.Range(5, Mathf.Max(5, 8)));
                 }
-                // In snake mode any single hit kills.
+                // In snake mode any single hit kills. The field is set first so that the switch is not
+                // taken for damage and does not stun.
+                hp = 1;
                 HP = 1;
                 break;
         }
@@ -377,7 +379,7 @@ internal class AGameRole : AEntity, IItemAchieve
                     if (tans)
                     {
                         AItem item = ItemManager.Instance.Creat(0, tans, targetPos, Vector3.zero);
-                        item.SetTween();
+                        if (item != null) item.SetTween();
                     }
                 }
                 break;
@@ -391,7 +393,7 @@ internal class AGameRole : AEntity, IItemAchieve
                     if (tans)
                     {
                         AItem item = ItemManager.Instance.Creat(2, tans, targetPos, Vector3.zero);
-                        item.SetTween();
+                        if (item != null) item.SetTween();
                     }
                 }
                 ChangeBody(0);

@@ -20,8 +20,7 @@ public class AIController : MonoBehaviour, IController
 
     public float GetMoveThrottle()
     {
-        // Throws if target is unassigned; the later null check does not protect this.
-        if (target.gameObject.activeInHierarchy)
+        if (target != null && target.gameObject.activeInHierarchy)
         {
             return 1;
         }
@@ -46,7 +45,7 @@ public class AIController : MonoBehaviour, IController
     /// </summary>
     public float GetRotateY()
     {
-        if (GameSave.Instance.PlayGameModel == PlayGameModel.Snake)
+        if (GameSave.Instance.PlayGameModel == PlayGameModel.Snake && target != null)
         {
             var items = ItemManager.Instance.InUseItems(2);
 

@@ -28,10 +28,8 @@ internal abstract class AItem : AEntity
             ItemEffect(role);
             DestroyEntity();
             EffectManager.Instance.Creat(1, transform.position, Vector3.zero);
+            TaskManager.Instance.OnGetAItem();
         }
-        // This call sits outside the check, so it fires on every trigger contact, including
-        // non-cars and inactive items.
-        TaskManager.Instance.OnGetAItem();
 
     }
     internal int id;
@@ -66,7 +64,7 @@ internal abstract class AItem : AEntity
             }
             else if (tweenLength > 1f && tweenLength < tweenLenthMax)
             {
-                transform.GetChild(0).localPosition = Vector3.Lerp(to, from, Mathf.Pow((tweenLenthMax - tweenLength) / (tweenLenthMax * 0.5f), 2));
+                transform.GetChild(0).localPosition = Vector3.Lerp(from, to, Mathf.Pow((tweenLenthMax - tweenLength) / (tweenLenthMax * 0.5f), 2));
             }
             else
             {

@@ -5,7 +5,7 @@ using UnityEngine;
 public class ActiveForNoUseItemTask : ActiveTask
 {
     /// <summary>
-    /// Set to false for good by the first item pickup; time stops counting until ClearZero.
+    /// Set to false by the first item pickup; time stops counting until ClearZero.
     /// </summary>
     bool isGoNext = true;
     public ActiveForNoUseItemTask() : base()
@@ -26,5 +26,10 @@ public class ActiveForNoUseItemTask : ActiveTask
     public override void OnGetAItem()
     {
         isGoNext = false;
+    }
+    public override void ClearZero()
+    {
+        base.ClearZero();
+        isGoNext = true;
     }
 }

@@ -36,7 +36,7 @@ public class GameRule {
 					float ran = Random.Range(-1.0f,1.0f);
 					// ran2*180, used below, is the yaw offset in degrees from the player's
 					// heading.
-					float ran2 = Mathf.Sign(ran)*Mathf.Pow(ran,spliter);
+					float ran2 = Mathf.Sign(ran)*Mathf.Pow(Mathf.Abs(ran),spliter);
 					Vector3 pos=Vector3.zero;
 					if(exsistEnemyCount==0 && ef.ID==0)
 					{

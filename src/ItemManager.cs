@@ -113,7 +113,7 @@ public class ItemManager : MonoBehaviour
 
     internal AItem Creat(int id, Transform parent, Vector3 pos, Vector3 angles) {
         AItem temp = Creat(id, pos, angles);
-        temp.transform.parent = parent;
+        if (temp != null) temp.transform.parent = parent;
         return temp;
     }
     internal AItem Creat(int id, Vector3 position, Vector3 angles,Vector3 velocity) {

@@ -118,6 +118,23 @@ public class LobbyTests
     }
 
     [Fact]
+    public void TheLastMissionCountsAgainAfterAPickupOnceItIsRewarded()
+    {
+        Harness.Boot("int TaskIndex=100\n");
+        Harness.Click("Canvas/UI_Sign/Exit");
+        TaskManager.Instance.OnActiveTime(110);
+        TaskManager.Instance.OnGetAItem();
+        Harness.Click("Canvas/UI_GameStart/Choice");
+        Harness.Run(0.1f);
+        Harness.Click("Canvas/UI_ChoiceCar/Close");
+        Harness.Run(2.1f);
+        Assert.Equal(40 + 250, GameSave.Instance.DiamondCount);
+        Assert.Equal("LEVEL  100", Harness.TextOf("Canvas/UI_GameStart/Task/Level"));
+        TaskManager.Instance.OnActiveTime(110);
+        Assert.True(TaskManager.Instance.IsCurrentDone());
+    }
+
+    [Fact]
     public void RemoteParametersReachGameDefineAndAndroidSdk()
     {
         Harness.Boot(parameters: "PLAYER_MAX_HP=150\nInterstitial=1\nENEMY_CONFIG_0=0,0,5,2\nItem_Speed_Weight=3\nItem_total_Weight=0.5\nEnemyDeathReward=4\n");

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -44,6 +45,24 @@ public class RoundTests
         ACarEnemy enemy = EnemyManager.Instance.InUseCars(0)[0];
         Assert.Equal(Player.transform, enemy.GetComponent<AIController>().target);
         Assert.True(enemy.GetComponent<AIController>().GetMoveThrottle() > 0);
+        enemy.GetComponent<AIController>().target = null;
+        Assert.Equal(0, enemy.GetComponent<AIController>().GetMoveThrottle());
+    }
+
+    [Fact]
+    public void LaterEnemiesSpawnOnBothSidesOfThePlayersHeading()
+    {
+        StartRound(parameters: "ENEMY_CONFIG_0=0,0,1,8\n");
+        bool left = false, right = false;
+        for (int score = 1; score <= 8; score++)
+        {
+            GameSave.Instance.CurrentScore = score;
+            List<ACarEnemy> cars = EnemyManager.Instance.InUseCars(0);
+            float side = Player.transform.InverseTransformPoint(cars[cars.Count - 1].transform.position).x;
+            left |= cars.Count > 1 && side < 0;
+            right |= cars.Count > 1 && side > 0;
+        }
+        Assert.True(left && right);
     }
 
     [Fact]
@@ -91,6 +110,29 @@ public class RoundTests
         ItemManager.Instance.Creat(1, Player.transform.position + Player.transform.forward * 10, Vector3.zero);
         Harness.Run(0.5f);
         Assert.Equal(50 + GameDefine.HEAL_POINT, Player.HP);
+
+        AItem drop = ItemManager.Instance.Creat(0, Player.transform.position + Player.transform.right * 40, Vector3.zero);
+        drop.SetTween();
+        Harness.Run(1.1f);
+        Assert.InRange(drop.transform.GetChild(0).localPosition.y, 0.7f, 0.9f);
+        Harness.Run(1);
+        Assert.Equal(0, drop.transform.GetChild(0).localPosition.y);
+    }
+
+    [Fact]
+    public void OnlyACarsPickupStopsTheMissionWithoutPickups()
+    {
+        StartRound("int TaskIndex=100\n");
+        AItem item = ItemManager.Instance.Creat(0, Player.transform.position + Player.transform.right * 40, Vector3.zero);
+        item.gameObject.SendMessage("OnTriggerEnter", Player.GetComponentInChildren<ProbeTrigger>().GetComponent<Collider>());
+        float best = GameSave.Instance.TaskBest;
+        Harness.Run(1);
+        Assert.True(GameSave.Instance.TaskBest > best);
+        ItemManager.Instance.Creat(0, Player.transform.position + Player.transform.forward * 10, Vector3.zero);
+        Harness.Run(1);
+        best = GameSave.Instance.TaskBest;
+        Harness.Run(1);
+        Assert.Equal(best, GameSave.Instance.TaskBest);
     }
 
     [Fact]
@@ -172,13 +214,17 @@ public class RoundTests
         Harness.Run(0.5f);
         Assert.Equal(6, Player.GetBodyCount());
         Harness.Run(1);
+        AIController ai = null;
         foreach (int id in EnemyManager.Instance.SnakeManagers.Keys)
         {
             foreach (ACarEnemy enemy in EnemyManager.Instance.InUseCars(id))
             {
                 Assert.InRange(enemy.GetBodyCount(), 5, 7);
+                ai = enemy.GetComponent<AIController>();
             }
         }
+        ai.target = null;
+        Assert.Equal(0, ai.GetRotateY());
         Transform bodys = GameObject.Find("Bodys").transform;
         Body theirs = null;
         for (int i = 0; i < bodys.childCount && theirs == null; i++)
@@ -268,6 +314,7 @@ public class RoundTests
         Assert.Empty(EnemyManager.Instance.InUseCars(0));
         Assert.Empty(EffectManager.Instance.InUseEffect(2));
         Assert.Equal(0, ItemManager.Instance.GetActiveCount(0) + ItemManager.Instance.GetActiveCount(1));
+        Assert.Null(ItemManager.Instance.Creat(0, Player.transform, Player.transform.position, Vector3.zero));
     }
 
     [Fact]
