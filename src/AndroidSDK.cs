@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -53,7 +54,7 @@ public class AndroidSDK : MonoBehaviour
     public string zyKey;
 
     private bool isPause;
-    private DateTime start;
+    private DateTime start = DateTime.Now;
 
     void OnDestroy()
     {
@@ -94,9 +95,9 @@ public class AndroidSDK : MonoBehaviour
         _instance = this;  //必须配置 中转Instance参数
         // This runs after _instance is set, because the FirstStartTime setter writes through
         // Instance. It is stored only on the very first launch, since later calls see the key and
-        // keep the original value. It is stored as culture-formatted text, and CommentWhether
-        // parses it back with Convert.ToDateTime.
-        FirstStartTime = DateTime.Now.ToString();
+        // keep the original value. It is stored as text in the invariant culture, and
+        // CommentWhether parses it back with Convert.ToDateTime in the same culture.
+        FirstStartTime = DateTime.Now.ToString(CultureInfo.InvariantCulture);
 
         if (pelmeVel == null)
         {
@@ -128,10 +129,9 @@ public class AndroidSDK : MonoBehaviour
     {
         if (pause)
         {
-            // Only the minutes component of the span is added, so a session of 1 h 10 min adds 10,
-            // and anything under a minute adds 0. This also runs on the first pause, when start
-            // may still be its default value because no resume has set it yet.
-            RunTime += (DateTime.Now - start).Minutes;
+            // The whole minutes of the session are added, so a session of 1 h 10 min adds 70, and
+            // anything under a minute adds 0. start is the launch until a resume sets it.
+            RunTime += (int)(DateTime.Now - start).TotalMinutes;
             SetTiming(timing);
         }
         else
@@ -212,7 +212,7 @@ public class AndroidSDK : MonoBehaviour
     #region SDK数据统计方法
     void OnApplicationQuit()
     {
-        RunTime += (DateTime.Now - start).Minutes;
+        RunTime += (int)(DateTime.Now - start).TotalMinutes;
         SetTiming(timing);
     }
 
@@ -586,8 +586,13 @@ public class AndroidSDK : MonoBehaviour
                 }
             }
         }
-        catch (Exception)
+        catch (Exception e)
         {
+            Debug.LogError(e);
+            if (callback != null)
+            {
+                callback(false);
+            }
         }
 
     }
@@ -622,7 +627,7 @@ public class AndroidSDK : MonoBehaviour
         TimeSpan ts1 = new TimeSpan(t1.Ticks);
         TimeSpan ts2 = new TimeSpan(t2.Ticks);
         // Duration makes the result non-negative, so argument order does not matter. For 09:00 and
-        // 11:45 the span is 2:45:00, giving Days 0, Hours 2, Minutes 45, Seconds 0.
+        // 11:45 the span is 2:45:00, giving Days 0, Hours 2, Minutes 165 (the whole span), Seconds 0.
         TimeSpan ts3 = ts1.Subtract(ts2).Duration();
         switch (time)
         {
@@ -631,7 +636,7 @@ public class AndroidSDK : MonoBehaviour
             case _time.housrs:
                 return ts3.Hours;
             case _time.minutes:
-                return ts3.Minutes;
+                return (int)ts3.TotalMinutes;
             case _time.seconds:
                 return ts3.Seconds;
             default:
@@ -647,10 +652,9 @@ public class AndroidSDK : MonoBehaviour
     {
         if (IsRated == false)
         {
-            // Only the minutes component of the elapsed span is used, so it wraps every hour: 2 h
-            // 5 min since first launch yields 5, and days and hours are ignored. With the default
-            // interval of 30, the prompt is allowed only in the second half of each hour.
-            int a = TDOA(Convert.ToDateTime(FirstStartTime), DateTime.Now, _time.minutes);
+            // The whole minutes elapsed since first launch are used: 2 h 5 min yields 125. With the
+            // default interval of 30, the prompt is allowed from half an hour after first launch.
+            int a = TDOA(Convert.ToDateTime(FirstStartTime, CultureInfo.InvariantCulture), DateTime.Now, _time.minutes);
             int timeNum = (int.TryParse(TIME_INTERVAL, out timeNum) ? timeNum : 30);
             int RateNum = (int.TryParse(RateNumber, out RateNum) ? RateNum : 3);
             // The prompt is allowed only after enough elapsed minutes and while the per-run count
@@ -676,11 +680,12 @@ public class AndroidSDK : MonoBehaviour
         try
         {
             // Each key is read and applied only when it is non-empty, so missing parameters keep
-            // their current values. Everything shares one try block, so the first value that fails
-            // to parse stops every assignment after it.
+            // their current values. Numbers are read in the invariant culture. Everything shares one
+            // try block, so the first value that fails to parse stops every assignment after it, and
+            // the error is logged.
             if (pelmeVel.GetParamOf("BannerIntervalTime") != string.Empty)
             {
-                bannernexttime = float.Parse(pelmeVel.GetParamOf("BannerIntervalTime"));//获取间隔
+                bannernexttime = float.Parse(pelmeVel.GetParamOf("BannerIntervalTime"), CultureInfo.InvariantCulture);//获取间隔
                 Debug.Log("后台加载Banner间隔时间: " + bannernexttime);
             }
             if (pelmeVel.GetParamOf("AddMoneyText") != string.Empty)
@@ -771,30 +776,30 @@ public class AndroidSDK : MonoBehaviour
             #region 游戏数值
             if (pelmeVel.GetParamOf("CameraFocalLength") != string.Empty)
             {
-                GameDefine.CameraFocalLength = float.Parse(pelmeVel.GetParamOf("CameraFocalLength"));
+                GameDefine.CameraFocalLength = float.Parse(pelmeVel.GetParamOf("CameraFocalLength"), CultureInfo.InvariantCulture);
             }
 
             if (pelmeVel.GetParamOf("Magnetic_radius") != string.Empty)
             {
-                GameDefine.Magnetic_radius = float.Parse(pelmeVel.GetParamOf("Magnetic_radius"));
+                GameDefine.Magnetic_radius = float.Parse(pelmeVel.GetParamOf("Magnetic_radius"), CultureInfo.InvariantCulture);
             }
 
             if (pelmeVel.GetParamOf("ItemLerpSpeed") != string.Empty)
             {
-                GameDefine.ItemLerpSpeed = float.Parse(pelmeVel.GetParamOf("ItemLerpSpeed"));
+                GameDefine.ItemLerpSpeed = float.Parse(pelmeVel.GetParamOf("ItemLerpSpeed"), CultureInfo.InvariantCulture);
             }
             if (pelmeVel.GetParamOf("ComboForwardSecond") != string.Empty)
             {
-                GameDefine.ComboForwardSecond = float.Parse(pelmeVel.GetParamOf("ComboForwardSecond"));
+                GameDefine.ComboForwardSecond = float.Parse(pelmeVel.GetParamOf("ComboForwardSecond"), CultureInfo.InvariantCulture);
             }
             if (pelmeVel.GetParamOf("ComboBackSecond") != string.Empty)
             {
-                GameDefine.ComboBackSecond = float.Parse(pelmeVel.GetParamOf("ComboBackSecond"));
+                GameDefine.ComboBackSecond = float.Parse(pelmeVel.GetParamOf("ComboBackSecond"), CultureInfo.InvariantCulture);
             }
 
             if (pelmeVel.GetParamOf("GodLikeTimeCount") != string.Empty)
             {
-                GameDefine.GodLikeTimeCount = float.Parse(pelmeVel.GetParamOf("GodLikeTimeCount"));
+                GameDefine.GodLikeTimeCount = float.Parse(pelmeVel.GetParamOf("GodLikeTimeCount"), CultureInfo.InvariantCulture);
             }
 
             //Pay_车皮肤购买页面
@@ -810,7 +815,7 @@ public class AndroidSDK : MonoBehaviour
 
             if (pelmeVel.GetParamOf("Damage_Impulse") != string.Empty)
             {
-                GameDefine.Damage_Impulse = float.Parse(pelmeVel.GetParamOf("Damage_Impulse"));
+                GameDefine.Damage_Impulse = float.Parse(pelmeVel.GetParamOf("Damage_Impulse"), CultureInfo.InvariantCulture);
             }
 
             if (pelmeVel.GetParamOf("DAMAGE_POINT") != string.Empty)
@@ -825,7 +830,7 @@ public class AndroidSDK : MonoBehaviour
 
             if (pelmeVel.GetParamOf("Score_Probe_Size") != string.Empty)
             {
-                GameDefine.Score_Probe_Size = float.Parse(pelmeVel.GetParamOf("Score_Probe_Size"));
+                GameDefine.Score_Probe_Size = float.Parse(pelmeVel.GetParamOf("Score_Probe_Size"), CultureInfo.InvariantCulture);
             }
 
             if (pelmeVel.GetParamOf("PLAYER_MAX_HP") != string.Empty)
@@ -840,7 +845,7 @@ public class AndroidSDK : MonoBehaviour
             //敌人预留的浮动空间比率
             if (pelmeVel.GetParamOf("ENEMY_SPAWN_AHEAD_RATE") != string.Empty)
             {
-                GameDefine.ENEMY_SPAWN_AHEAD_RATE = int.Parse(pelmeVel.GetParamOf("ENEMY_SPAWN_AHEAD_RATE"));
+                GameDefine.ENEMY_SPAWN_AHEAD_RATE = float.Parse(pelmeVel.GetParamOf("ENEMY_SPAWN_AHEAD_RATE"), CultureInfo.InvariantCulture);
             }
             //敌人难度系数
             if (pelmeVel.GetParamOf("ENEMY_Set_Count") != string.Empty)
@@ -851,27 +856,27 @@ public class AndroidSDK : MonoBehaviour
             //G系数
             if (pelmeVel.GetParamOf("Item_Gold_Weight") != string.Empty)
             {
-                GameDefine.Item_Gold_Weight = float.Parse(pelmeVel.GetParamOf("Item_Gold_Weight"));
+                GameDefine.Item_Gold_Weight = float.Parse(pelmeVel.GetParamOf("Item_Gold_Weight"), CultureInfo.InvariantCulture);
             }
             //S系数
             if (pelmeVel.GetParamOf("Item_Speed_Weight") != string.Empty)
             {
-                GameDefine.Item_Speed_Weight = float.Parse(pelmeVel.GetParamOf("Item_Speed_Weight"));
+                GameDefine.Item_Speed_Weight = float.Parse(pelmeVel.GetParamOf("Item_Speed_Weight"), CultureInfo.InvariantCulture);
             }
             //R系数
             if (pelmeVel.GetParamOf("Item_Repair_Weight") != string.Empty)
             {
-                GameDefine.Item_Repair_Weight = float.Parse(pelmeVel.GetParamOf("Item_Repair_Weight"));
+                GameDefine.Item_Repair_Weight = float.Parse(pelmeVel.GetParamOf("Item_Repair_Weight"), CultureInfo.InvariantCulture);
             }
             //总系数
             if (pelmeVel.GetParamOf("Item_total_Weight") != string.Empty)
             {
-                GameDefine.Item_total_Weight = float.Parse(pelmeVel.GetParamOf("Item_total_Weight"));
+                GameDefine.Item_total_Weight = float.Parse(pelmeVel.GetParamOf("Item_total_Weight"), CultureInfo.InvariantCulture);
             }
             //CD
             if (pelmeVel.GetParamOf("PlayerSpeedUpCD") != string.Empty)
             {
-                GameDefine.PlayerSpeedUpCD = float.Parse(pelmeVel.GetParamOf("PlayerSpeedUpCD"));
+                GameDefine.PlayerSpeedUpCD = float.Parse(pelmeVel.GetParamOf("PlayerSpeedUpCD"), CultureInfo.InvariantCulture);
             }
 
             if (pelmeVel.GetParamOf("EnemyDeathReward") != string.Empty)
@@ -923,7 +928,7 @@ public class AndroidSDK : MonoBehaviour
                 {
                     AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                     AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-                    jo.Call("SetNumber", float.Parse(random));
+                    jo.Call("SetNumber", float.Parse(random, CultureInfo.InvariantCulture));
                 }
                 catch (System.Exception e)
                 {
@@ -933,9 +938,9 @@ public class AndroidSDK : MonoBehaviour
 
             #endregion 游戏数值
         }
-        catch (Exception)
+        catch (Exception e)
         {
-
+            Debug.LogError(e);
         }
     }
     #endregion

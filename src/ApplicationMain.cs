@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using StateMachines.Application;
 using UnityEngine.UI;
@@ -29,11 +30,12 @@ public class ApplicationMain : MonoBehaviour {
         {
             stateMachine.Update(Time.deltaTime);
         }
-        if (Input.GetKeyDown(KeyCode.Delete))
+        // The keys that clear the save and add diamonds work in the editor only.
+        if (Application.isEditor && Input.GetKeyDown(KeyCode.Delete))
         {
             PlayerPrefs.DeleteAll();
         }
-        if (Input.GetKeyDown(KeyCode.Space))
+        if (Application.isEditor && Input.GetKeyDown(KeyCode.Space))
         {
             GameSave.Instance.DiamondCount += 500;
         }
@@ -77,30 +79,30 @@ public class ApplicationMain : MonoBehaviour {
             {
                 GameDefine.RateTextEN = SDKTool.Instance.ZyTools.GetParamOf("RateTextEN");//重新加载评分内容英文参数
             }
-            // float.Parse and int.Parse read the value with the device's current culture.
+            // Decimal numbers are read in the invariant culture, whatever the device's culture.
             if (SDKTool.Instance.ZyTools.GetParamOf("CameraFocalLength") != string.Empty)
             {
-                GameDefine.CameraFocalLength = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("CameraFocalLength"));//重新加载相机焦距参数
+                GameDefine.CameraFocalLength = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("CameraFocalLength"), CultureInfo.InvariantCulture);//重新加载相机焦距参数
             }
             if (SDKTool.Instance.ZyTools.GetParamOf("Magnetic_radius") != string.Empty)
             {
-                GameDefine.Magnetic_radius = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("Magnetic_radius"));//重新加载硬币吸引范围
+                GameDefine.Magnetic_radius = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("Magnetic_radius"), CultureInfo.InvariantCulture);//重新加载硬币吸引范围
             }
             if (SDKTool.Instance.ZyTools.GetParamOf("ItemLerpSpeed") != string.Empty)
             {
-                GameDefine.ItemLerpSpeed = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("ItemLerpSpeed"));//重新加载硬币吸引速度参数
+                GameDefine.ItemLerpSpeed = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("ItemLerpSpeed"), CultureInfo.InvariantCulture);//重新加载硬币吸引速度参数
             }
             if (SDKTool.Instance.ZyTools.GetParamOf("ComboForwardSecond") != string.Empty)
             {
-                GameDefine.ComboForwardSecond = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("ComboForwardSecond"));//重新加载连接击杀时间
+                GameDefine.ComboForwardSecond = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("ComboForwardSecond"), CultureInfo.InvariantCulture);//重新加载连接击杀时间
             }
             if (SDKTool.Instance.ZyTools.GetParamOf("ComboBackSecond") != string.Empty)
             {
-                GameDefine.ComboBackSecond = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("ComboBackSecond"));//重新加载连击次数为0的时间
+                GameDefine.ComboBackSecond = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("ComboBackSecond"), CultureInfo.InvariantCulture);//重新加载连击次数为0的时间
             }
             if (SDKTool.Instance.ZyTools.GetParamOf("GodLikeTimeCount") != string.Empty)
             {
-                GameDefine.GodLikeTimeCount = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("GodLikeTimeCount"));//重新加载God效果时长
+                GameDefine.GodLikeTimeCount = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("GodLikeTimeCount"), CultureInfo.InvariantCulture);//重新加载God效果时长
             }
             // int.Parse accepts only whole numbers here. A value such as "1.5" throws and stops
             // every key after this one.
@@ -114,7 +116,7 @@ public class ApplicationMain : MonoBehaviour {
             }
             if (SDKTool.Instance.ZyTools.GetParamOf("Damage_Impulse") != string.Empty)
             {
-                GameDefine.Damage_Impulse = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("Damage_Impulse"));//重新加载碰撞伤害临界力
+                GameDefine.Damage_Impulse = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("Damage_Impulse"), CultureInfo.InvariantCulture);//重新加载碰撞伤害临界力
             }
             if (SDKTool.Instance.ZyTools.GetParamOf("DAMAGE_POINT") != string.Empty)
             {
@@ -126,7 +128,7 @@ public class ApplicationMain : MonoBehaviour {
             }
             if (SDKTool.Instance.ZyTools.GetParamOf("Score_Probe_Size") != string.Empty)
             {
-                GameDefine.Score_Probe_Size = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("Score_Probe_Size"));//重新加载分数UI图标速度
+                GameDefine.Score_Probe_Size = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("Score_Probe_Size"), CultureInfo.InvariantCulture);//重新加载分数UI图标速度
             }
             if (SDKTool.Instance.ZyTools.GetParamOf("PLAYER_MAX_HP") != string.Empty)
             {
@@ -136,11 +138,9 @@ public class ApplicationMain : MonoBehaviour {
             {
                 GameDefine.ENEMY_MAX_HP = int.Parse(SDKTool.Instance.ZyTools.GetParamOf("ENEMY_MAX_HP"));//重新加载敌人最大生命值
             }
-            // Although the field is a float, this key is parsed with int.Parse, so only whole
-            // numbers are accepted.
             if (SDKTool.Instance.ZyTools.GetParamOf("ENEMY_SPAWN_AHEAD_RATE") != string.Empty)
             {
-                GameDefine.ENEMY_SPAWN_AHEAD_RATE = int.Parse(SDKTool.Instance.ZyTools.GetParamOf("ENEMY_SPAWN_AHEAD_RATE"));//重新加载敌人提前生成
+                GameDefine.ENEMY_SPAWN_AHEAD_RATE = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("ENEMY_SPAWN_AHEAD_RATE"), CultureInfo.InvariantCulture);//重新加载敌人提前生成
             }
             // This must be set before the loop below, which uses it as its upper bound.
             if (SDKTool.Instance.ZyTools.GetParamOf("ENEMY_Set_Count") != string.Empty)
@@ -149,23 +149,23 @@ public class ApplicationMain : MonoBehaviour {
             }
             if (SDKTool.Instance.ZyTools.GetParamOf("Item_Gold_Weight") != string.Empty)
             {
-                GameDefine.Item_Gold_Weight = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("Item_Gold_Weight"));//重新加载道具权重
+                GameDefine.Item_Gold_Weight = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("Item_Gold_Weight"), CultureInfo.InvariantCulture);//重新加载道具权重
             }
             if (SDKTool.Instance.ZyTools.GetParamOf("Item_Speed_Weight") != string.Empty)
             {
-                GameDefine.Item_Speed_Weight = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("Item_Speed_Weight"));//重新加载道具权重
+                GameDefine.Item_Speed_Weight = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("Item_Speed_Weight"), CultureInfo.InvariantCulture);//重新加载道具权重
             }
             if (SDKTool.Instance.ZyTools.GetParamOf("Item_Repair_Weight") != string.Empty)
             {
-                GameDefine.Item_Repair_Weight = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("Item_Repair_Weight"));//重新加载道具权重
+                GameDefine.Item_Repair_Weight = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("Item_Repair_Weight"), CultureInfo.InvariantCulture);//重新加载道具权重
             }
             if (SDKTool.Instance.ZyTools.GetParamOf("Item_total_Weight") != string.Empty)
             {
-                GameDefine.Item_total_Weight = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("Item_total_Weight"));//重新加载道具权重
+                GameDefine.Item_total_Weight = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("Item_total_Weight"), CultureInfo.InvariantCulture);//重新加载道具权重
             }
             if (SDKTool.Instance.ZyTools.GetParamOf("PlayerSpeedUpCD") != string.Empty)
             {
-                GameDefine.PlayerSpeedUpCD = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("PlayerSpeedUpCD"));//重新加载加速冷却
+                GameDefine.PlayerSpeedUpCD = float.Parse(SDKTool.Instance.ZyTools.GetParamOf("PlayerSpeedUpCD"), CultureInfo.InvariantCulture);//重新加载加速冷却
             }
             if (SDKTool.Instance.ZyTools.GetParamOf("EnemyDeathReward") != string.Empty)
             {

@@ -50,7 +50,7 @@ public class GALRALOR_Share : MonoBehaviour
     {
         get
         {
-            return Screen.width;
+            return capWidth > 0 ? capWidth : Screen.width;
         }
         set { capWidth = value; }
     }
@@ -65,7 +65,7 @@ public class GALRALOR_Share : MonoBehaviour
     {
         get
         {
-            return Screen.height;
+            return capHeight > 0 ? capHeight : Screen.height;
         }
         set
         {
@@ -103,6 +103,7 @@ public class GALRALOR_Share : MonoBehaviour
             File.Delete(sspath);
             Debug.Log(ssname + " deleted first!");
         }
+        Texture2D image = this.screenshot;
         if (ishoot)
         {
 
@@ -116,12 +117,13 @@ public class GALRALOR_Share : MonoBehaviour
         }
         else
         {
-            // Apply and EncodeToPNG then run on this asset, so it must be a readable texture.
-            this.screenshot = noShootShare;
+            // Apply and EncodeToPNG then run on this asset, so it must be a readable texture. The
+            // capture texture stays for the next capture.
+            image = noShootShare;
         }
-        this.screenshot.Apply();
+        image.Apply();
         yield return 0;
-        byte[] bytes = this.screenshot.EncodeToPNG();
+        byte[] bytes = image.EncodeToPNG();
         File.WriteAllBytes(sspath, bytes);
         imageUrl = sspath;
         yield return 0;

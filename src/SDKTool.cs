@@ -193,8 +193,11 @@ public class SDKTool : MonoBehaviour
     /// </summary>
     void SetHangUp(bool canBreakOut)
     {
-        Instance.ui.transform.GetChild(1).gameObject.SetActive(canBreakOut);
-        Instance.ui.transform.GetChild(0).gameObject.SetActive(!canBreakOut);
+        if (Instance.ui != null)
+        {
+            Instance.ui.transform.GetChild(1).gameObject.SetActive(canBreakOut);
+            Instance.ui.transform.GetChild(0).gameObject.SetActive(!canBreakOut);
+        }
         HangUpGame = true;
     }
     void OnContinueClick()

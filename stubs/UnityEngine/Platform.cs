@@ -169,6 +169,11 @@ namespace UnityEngine
             get { return RuntimePlatform.Android; }
         }
 
+        public static bool isEditor
+        {
+            get { return false; }
+        }
+
         public static string version
         {
             get { return "1.0"; }

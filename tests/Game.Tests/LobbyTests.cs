@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Audio;
 using Xunit;
@@ -135,9 +136,20 @@ public class LobbyTests
     }
 
     [Fact]
-    public void RemoteParametersReachGameDefineAndAndroidSdk()
+    public void RemoteParametersReachGameDefineAndAndroidSdkInAnyLocale()
     {
-        Harness.Boot(parameters: "PLAYER_MAX_HP=150\nInterstitial=1\nENEMY_CONFIG_0=0,0,5,2\nItem_Speed_Weight=3\nItem_total_Weight=0.5\nEnemyDeathReward=4\n");
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Harness.Boot(parameters: "PLAYER_MAX_HP=150\nInterstitial=1\nENEMY_CONFIG_0=0,0,5,2\nItem_Speed_Weight=3\nItem_total_Weight=0.5\nEnemyDeathReward=4\nCameraFocalLength=1.5\nBannerIntervalTime=12.5\n");
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+        Assert.Equal(1.5f, GameDefine.CameraFocalLength);
+        Assert.Equal(12.5f, AndroidSDK.bannernexttime);
         Assert.Equal(150, GameDefine.PLAYER_MAX_HP);
         Assert.Equal("1", GameDefine.Interstitial);
         Assert.Equal("1", AndroidSDK.INTERSTITIAL);
@@ -182,13 +194,13 @@ public class LobbyTests
     }
 
     [Fact]
-    public void KeysAddDiamondsClearSavesAndQuit()
+    public void OutsideTheEditorOnlyEscapeOfTheKeysActsAndItQuits()
     {
         Harness.Boot();
         Harness.Key(KeyCode.Space);
-        Assert.Equal(540, GameSave.Instance.DiamondCount);
+        Assert.Equal(40, GameSave.Instance.DiamondCount);
         Harness.Key(KeyCode.Delete);
-        Assert.False(PlayerPrefs.HasKey("DiamondCount"));
+        Assert.True(PlayerPrefs.HasKey("DiamondCount"));
         Harness.Click("Canvas/UI_Sign/Exit");
         Harness.Key(KeyCode.Escape);
         Assert.True(Engine.quitRequested);

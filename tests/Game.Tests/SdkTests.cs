@@ -36,6 +36,10 @@ public class SdkTests
         Assert.Equal(3, Count(Harness.Output, "Rating dialog: RATE"));
         Assert.Equal(1, answers);
         Assert.Equal("True", PlayerPrefs.GetString("IsRated"));
+
+        Harness.Boot("string FirstStartTime=" + DateTime.Now.AddMinutes(-125) + "\n");
+        AndroidSDK.Instance.Rate(null, false);
+        Assert.Contains("Rating dialog:", Harness.Output);
     }
 
     [Fact]
@@ -185,6 +189,9 @@ public class SdkTests
         GALRALOR_Share.Instance.ShareCallBack("Cancel");
         Assert.Equal(2, ok);
         Assert.Equal(2, fail);
+        Harness.Key(KeyCode.R);
+        Harness.Run(0.1f);
+        Assert.Equal(0x1C, File.ReadAllBytes(file)[19]);
     }
 
     [Fact]
