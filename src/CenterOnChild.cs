@@ -78,14 +78,15 @@ public class CenterOnChild : MonoBehaviour, IEndDragHandler, IDragHandler
             if (time > 0)
             {
                 float new_time = Vector3.Distance(from, to) / correctSpeed;
-                // time counts down, so time/new_time goes from 1 to 0 and Lerp moves from `to`
-                // back toward `from`.
-                ScrollRect.content.localPosition = Vector3.Lerp(from, to, time / new_time);
+                // time counts down, so 1 - time/new_time goes from 0 to 1 and Lerp moves from
+                // `from` toward `to`.
+                ScrollRect.content.localPosition = Vector3.Lerp(from, to, 1 - time / new_time);
                 time -= Time.deltaTime;
                 if (time <= 0)
                     ScrollRect.content.localPosition = to;
             }
-            ScrollRect.content.localPosition = to;
+            else
+                ScrollRect.content.localPosition = to;
         }
     }
 

@@ -4,7 +4,7 @@ public class ShootUI : MonoBehaviour
 {
     void Start()
     {
-        // The handlers subscribe without ever unsubscribing, so GameSave keeps references to this
+        // The handlers are unsubscribed in OnDestroy, so GameSave keeps no reference to this
         // object after it is destroyed.
         GameSave.Instance.DiamondShow += ShowGold;
         GameSave.Instance.BestScoreShow += ShowMaxScore;
@@ -15,9 +15,8 @@ public class ShootUI : MonoBehaviour
 
         Shadow[] shadow = GetComponentsInChildren<Shadow>(true);
         Outline[] outline = GetComponentsInChildren<Outline>(true);
-        // These match on the device name, not the model, so a renamed device keeps the default
-        // effect distances.
-        if (SystemInfo.deviceName.Contains("iPhone"))
+        // These match on the device model, so a renamed device gets the same effect distances.
+        if (SystemInfo.deviceModel.Contains("iPhone"))
         {
             foreach (var item in shadow)
             {
@@ -28,7 +27,7 @@ public class ShootUI : MonoBehaviour
                 item.effectDistance = new Vector2(5, 0);
             }
         }
-        else if (SystemInfo.deviceName.Contains("iPad"))
+        else if (SystemInfo.deviceModel.Contains("iPad"))
         {
             foreach (var item in shadow)
             {
@@ -39,6 +38,13 @@ public class ShootUI : MonoBehaviour
                 item.effectDistance = new Vector2(2, 0);
             }
         }
+    }
+
+    void OnDestroy()
+    {
+        GameSave.Instance.DiamondShow -= ShowGold;
+        GameSave.Instance.BestScoreShow -= ShowMaxScore;
+        GameSave.Instance.CurrentScoreShow -= ShowCurrentScore;
     }
 
     void ShowGold()

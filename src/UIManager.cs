@@ -207,9 +207,9 @@ internal class UIManager : MonoBehaviour
         Shadow[] shadow = ui.GetComponentsInChildren<Shadow>(true);
         Outline[] outline = ui.GetComponentsInChildren<Outline>(true);
 
-        // Device-name matching sets larger text effect offsets on iPhone than on iPad. Any other
+        // Device-model matching sets larger text effect offsets on iPhone than on iPad. Any other
         // device keeps the prefab's values.
-        if (SystemInfo.deviceName.Contains("iPhone"))
+        if (SystemInfo.deviceModel.Contains("iPhone"))
         {
             foreach (Shadow item in shadow)
             {
@@ -220,7 +220,7 @@ internal class UIManager : MonoBehaviour
                 item.effectDistance = new Vector2(5, 0);
             }
         }
-        else if (SystemInfo.deviceName.Contains("iPad"))
+        else if (SystemInfo.deviceModel.Contains("iPad"))
         {
             foreach (Shadow item in shadow)
             {

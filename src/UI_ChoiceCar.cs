@@ -139,7 +139,8 @@ internal class UI_ChoiceCar : AUIBase
 			OnBlackButtonClick();
 		}
 
-		if(Input.GetKeyDown(KeyCode.L))
+		// The key for the video reward works in the editor only.
+		if(Application.isEditor && Input.GetKeyDown(KeyCode.L))
 		{
 			VideoReWardCallBack(true);
 		}

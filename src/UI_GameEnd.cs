@@ -27,8 +27,8 @@ internal class UI_GameEnd : AUIBase
     {
         goNext = gameEvent;
 
-        // Listeners and score handlers are added on every Init. UIGameEndExit has to run between
-        // openings, or the handlers pile up.
+        // Listeners and score handlers are added on every Init. UIGameEndExit removes them between
+        // openings, so they do not pile up.
         ReStart.onClick.AddListener(ReStartButtonClick);
 
         choice.onClick.AddListener(OnChoiceBtnClick);
@@ -51,8 +51,11 @@ internal class UI_GameEnd : AUIBase
     {
         GameSave.Instance.CurrentScoreShow -= ShowCurrentScore;
         GameSave.Instance.BestScoreShow -= ShowBestScore;
-        // Only the restart listener is removed, so choice gains one more listener with each Init.
         ReStart.onClick.RemoveAllListeners();
+        choice.onClick.RemoveAllListeners();
+        Share.onClick.RemoveAllListeners();
+        video.onClick.RemoveAllListeners();
+        Rate.onClick.RemoveAllListeners();
         goNext = null;
     }
 

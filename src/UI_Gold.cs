@@ -20,6 +20,11 @@ internal class UI_Gold : AUIBase
         textGlod.text = GameSave.Instance.DiamondCount.ToString();
     }
 
+    private void OnDestroy()
+    {
+        GameSave.Instance.DiamondShow -= Change;
+    }
+
     private void Change()
     {
         // The difference from the previous count drives the flash text. last is resynced below

@@ -21,14 +21,14 @@ internal class UI_Setting : AUIBase
     private void Start()
     {
         // Element 0 is shown while the setting is on, so pressing it turns the setting off.
-        // Element 1 does the reverse.
-        voice[0].onClick.AddListener(() => { GameSave.Instance.GameVoice = false; });
-        voice[1].onClick.AddListener(() => { GameSave.Instance.GameVoice = true; });
-        music[0].onClick.AddListener(() => { GameSave.Instance.GameMusic = false; });
-        music[1].onClick.AddListener(() => { GameSave.Instance.GameMusic = true; });
+        // Element 1 does the reverse. Each press shows the other button of its pair.
+        voice[0].onClick.AddListener(() => { GameSave.Instance.GameVoice = false; Init(); });
+        voice[1].onClick.AddListener(() => { GameSave.Instance.GameVoice = true; Init(); });
+        music[0].onClick.AddListener(() => { GameSave.Instance.GameMusic = false; Init(); });
+        music[1].onClick.AddListener(() => { GameSave.Instance.GameMusic = true; Init(); });
 
-        shock[0].onClick.AddListener(() => { GameSave.Instance.GameShock = false; });
-        shock[1].onClick.AddListener(() => { GameSave.Instance.GameShock = true; });
+        shock[0].onClick.AddListener(() => { GameSave.Instance.GameShock = false; Init(); });
+        shock[1].onClick.AddListener(() => { GameSave.Instance.GameShock = true; Init(); });
         exit.onClick.AddListener(OnExit);
         rate.onClick.AddListener(OnRate);
         // Runs once. The title is not re-localized on later openings.

@@ -231,6 +231,11 @@ namespace UnityEngine
         {
             get { return Environment.MachineName; }
         }
+
+        public static string deviceModel
+        {
+            get { return System.Runtime.InteropServices.RuntimeInformation.OSDescription; }
+        }
     }
 
     public enum LogType

@@ -121,9 +121,14 @@ public class GarageTests
         Assert.True(body.content.GetChild(1).GetChild(3).gameObject.activeSelf);
         Assert.False(body.content.GetChild(0).GetChild(3).gameObject.activeSelf);
 
-        Harness.Find<ScrollRect>("Canvas/UI_ChoiceCar/BodyColors").content.localPosition += new Vector3(-360, 0, 0);
+        float from = body.content.localPosition.x - 530;
+        body.content.localPosition += new Vector3(-530, 0, 0);
         body.GetComponent<CenterOnChild>().OnEndDrag(null);
+        Engine.Frame(Harness.FrameTime);
+        Engine.Frame(Harness.FrameTime);
+        float snapping = body.content.localPosition.x;
         Harness.Run(0.1f);
+        Assert.InRange((snapping - from) / (body.content.localPosition.x - from), 0.2f, 0.5f);
         Color second = SkinManager.Instance.GetBodyColorId(0, 1);
         Assert.Equal(second, CameraMove.Instance.CurrentCar.mesh.materials[0].color);
         Assert.Equal("100", Harness.TextOf("Canvas/UI_ChoiceCar/GoldUnlock/Text"));
@@ -154,11 +159,11 @@ public class GarageTests
     }
 
     [Fact]
-    public void KeyLGivesTheVideoReward()
+    public void KeyLGivesNoVideoRewardOutsideTheEditor()
     {
         OpenGarage();
         Harness.Key(KeyCode.L);
-        Assert.Equal(60, GameSave.Instance.DiamondCount);
+        Assert.Equal(40, GameSave.Instance.DiamondCount);
     }
 
     [Fact]

@@ -66,6 +66,8 @@ public class LobbyTests
         Harness.Click("Canvas/UI_Setting/Voice/On");
         Harness.Click("Canvas/UI_Setting/Music/On");
         Harness.Click("Canvas/UI_Setting/Shock/On");
+        Assert.True(Harness.Find<UnityEngine.UI.Button>("Canvas/UI_Setting/Voice/Off").gameObject.activeSelf);
+        Assert.False(Harness.Find<UnityEngine.UI.Button>("Canvas/UI_Setting/Voice/On").gameObject.activeSelf);
         Assert.False(GameSave.Instance.GameVoice);
         Assert.False(GameSave.Instance.GameShock);
         float volume;

@@ -63,6 +63,24 @@ public class PartsTests
         Assert.Equal("13", panel.transform.Find("Gold/Text").GetComponent<Text>().text);
         Assert.Equal("9", panel.transform.Find("Score/Text").GetComponent<Text>().text);
         Assert.Equal("9", panel.transform.Find("Result/Text").GetComponent<Text>().text);
+        Object.Destroy(panel);
+        Engine.Frame(Harness.FrameTime);
+        Assert.Null(GameSave.Instance.DiamondShow);
+        Assert.Null(GameSave.Instance.BestScoreShow);
+        Assert.Null(GameSave.Instance.CurrentScoreShow);
+    }
+
+    [Fact]
+    public void TheGoldPanelLetsGoOfTheDiamondCountWhenDestroyed()
+    {
+        Harness.Boot();
+        UI_Gold gold = Harness.Find<UI_Gold>("Canvas/UI_Gold");
+        Object.Destroy(gold.gameObject);
+        Engine.Frame(Harness.FrameTime);
+        foreach (System.Delegate handler in GameSave.Instance.DiamondShow.GetInvocationList())
+        {
+            Assert.NotSame(gold, handler.Target);
+        }
     }
 
     [Fact]

@@ -346,6 +346,16 @@ public class RoundTests
         Harness.Click("Canvas/UI_GameEnd/Video");
         Harness.Run(0.1f);
         Assert.Equal(70, GameSave.Instance.DiamondCount);
+
+        Harness.Click("Canvas/UI_GameEnd/ReStart");
+        Harness.Run(0.1f);
+        Harness.Click("Canvas/UI_GameStart/Start");
+        Harness.Run(0.1f);
+        Die();
+        Harness.Click("Canvas/UI_GameEnd/Video");
+        Harness.Run(0.1f);
+        Assert.Equal(2, Harness.Output.Split("Platform: video ad shown").Length - 1);
+        Assert.Equal(90, GameSave.Instance.DiamondCount);
     }
 
     [Fact]
