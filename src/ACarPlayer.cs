@@ -66,32 +66,3 @@ internal class ACarPlayer : AGameRole
         SpeedUpCD = GameDefine.PlayerSpeedUpCD;
     }
 }
-
-internal class ACarriage : AItem
-{
-    internal override float GetDropWeight()
-    {
-        return GameDefine.Item_Carriage_Weight;
-    }
-    internal override void ItemEffect(AGameRole player)
-    {
-        player.ADDBody();
-    }
-}
-
-internal class ADiamond : AItem
-{
-    internal override float GetDropWeight()
-    {
-        return GameDefine.Item_Gold_Weight;
-    }
-    internal override void ItemEffect(AGameRole player)
-    {
-        // Only the human player is credited. AI pickups just consume the item.
-        if (player.MyType == PlayerType.Player)
-        {
-            GameSave.Instance.DiamondCount++;
-            TaskManager.Instance.OnGetADiamond();
-        }
-    }
-}
