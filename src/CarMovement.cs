@@ -102,7 +102,6 @@ public class CarMovement : AMovement
 
     internal override void UpdateTurn(float deltaTime)
     {
-        var velocityRate = VelocityRate;
         // The result of the AddTorque call is multiplied by deltaTime, while UpdateVelocity's
         // AddForce is not.
         Rigidbody.AddTorque(GetTurnAccelerate() * deltaTime, ForceMode.Acceleration);

@@ -60,8 +60,7 @@ public class EffectManager : MonoBehaviour
     }
     internal ABoomEffect Creat(int id, Vector3 position, Vector3 angles, Vector3 velocity)
     {
-        ABoomEffect entity = Creat(id, position, angles);
-        return entity;
+        return Creat(id, position, angles);
     }
     internal void Destory(ABoomEffect entity)
     {

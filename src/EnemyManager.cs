@@ -28,7 +28,7 @@ public class EnemyManager : MonoBehaviour
                     GameObject prefab = ((CarTable)TableManager.Instance.GetTableItem(Tables.Car, enemyTable.CarID)).Model;
                     prefab = Instantiate(prefab, transform);
                     var enemy = prefab.AddComponent<ACarEnemy>();
-                    var ai = prefab.AddComponent<AIController>();
+                    prefab.AddComponent<AIController>();
 
                     // Police cars show the roof light. The snake-mode templates hide the same
                     // child, so every car model must have this path or Find returns null and this
@@ -72,7 +72,7 @@ public class EnemyManager : MonoBehaviour
                     prefab = Instantiate(prefab, transform);
                     prefab.transform.Find("Car_Body01/PoliceLight").gameObject.SetActive(false);
                     var enemy = prefab.AddComponent<ACarEnemy>();
-                    var ai = prefab.AddComponent<AIController>();
+                    prefab.AddComponent<AIController>();
 
                     enemy.SetConfig(GameDefine.PLAYER_MAX_HP, playerTable.Defence);
                     AMovement rb = prefab.GetComponent<AMovement>();
@@ -140,7 +140,7 @@ public class EnemyManager : MonoBehaviour
                 // relies on.
                 if (!car.transform.Find("ProbeRange(Clone)"))
                 {
-                    var rangeTrigger = Instantiate(Resources.Load<GameObject>("Prefab/Scene/ProbeRange"), car.transform);
+                    Instantiate(Resources.Load<GameObject>("Prefab/Scene/ProbeRange"), car.transform);
                 }
                 // Clears what the probe collected during the car's previous life in the pool.
                 car.GetComponentInChildren<ProbeTrigger>().Clear();
@@ -159,8 +159,7 @@ public class EnemyManager : MonoBehaviour
     /// </summary>
     internal ACarEnemy Creat(int id, Vector3 position, Vector3 angles, Vector3 velocity)
     {
-        ACarEnemy car = Creat(id, position, angles);
-        return car;
+        return Creat(id, position, angles);
     }
     internal void Destory(ACarEnemy entity)
     {

@@ -84,7 +84,6 @@ public class GameRule {
 				needCreatCount = 12;
 			}
 			float onePosDistance=180f;
-			Transform car1 = PlayerInfo.Instance.CurretPlayer.transform;
 			List<int> enemyTypeList = new List<int>(EnemyManager.Instance.SnakeManagers.Keys);
 
 			foreach(EntityManager em in EnemyManager.Instance.SnakeManagers.Values)

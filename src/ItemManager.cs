@@ -59,7 +59,6 @@ public class ItemManager : MonoBehaviour
     /// so items needs at least three entries.
     /// </summary>
     internal int GetRoundItemID() {
-        int id = 0;
         List<int> ids = null;
         switch (GameSave.Instance.PlayGameModel) {
             case PlayGameModel.Normal:
@@ -70,9 +69,8 @@ public class ItemManager : MonoBehaviour
                 break;
         }
         int index = UnityEngine.Random.Range(0, ids.Count);
-        id = ids[index];
          
-        return id;
+        return ids[index];
     }
 
     void Start() {
@@ -117,8 +115,7 @@ public class ItemManager : MonoBehaviour
         return temp;
     }
     internal AItem Creat(int id, Vector3 position, Vector3 angles,Vector3 velocity) {
-        AItem temp = Creat(id,position,angles);
-        return temp;
+        return Creat(id,position,angles);
     }
     /// <summary>
     /// 销毁物品

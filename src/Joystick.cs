@@ -139,7 +139,6 @@ public class Joystick : MonoBehaviour, IController
     private void ImageFit()
     {
         Debug.Log(Screen.width);
-        var tempBili = UIManager.Instance.GetComponent<RectTransform>().rect.width / Screen.width;
         var size = UIManager.Instance.GetComponent<RectTransform>().rect.width / 4;
         dragRing.rectTransform.sizeDelta = Vector2.one * size;
         dragBall.rectTransform.sizeDelta = Vector2.one * size / 6;

@@ -22,13 +22,11 @@ public class LogInfo
 
     public string LogToString()
     {
-        string str = string.Empty;
         StringBuilder strBuilder = new StringBuilder();
         // Example: message "x" with trace "y" gives "LogContent[x]\nStackTrack[y]".
         strBuilder.AppendFormat("LogContent[{0}]\n", m_logInfo);
         strBuilder.AppendFormat("StackTrack[{0}]", m_stackTrack);
-        str = strBuilder.ToString();
-        return str;
+        return strBuilder.ToString();
     }
 }
 #endregion

@@ -41,14 +41,6 @@ public class MainCameraMove : MonoBehaviour
                 shake -= 5 * Mathf.PI * Time.deltaTime;
                 shake = Mathf.Max(0, shake);
             }
-            Vector3 headVelocity = Vector3.zero;
-            Rigidbody rigdbody = target.GetComponent<Rigidbody>();
-
-            if (rigdbody != null)
-            {
-                // headVelocity is calculated but does not affect the camera position.
-                headVelocity = rigdbody.velocity * velocityTrack;
-            }
             Camera.main.transform.position = target.transform.position + offest * GameDefine.CameraFocalLength + transform.rotation * shakeOffset * Mathf.Sin(shake);
         }
 

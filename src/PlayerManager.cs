@@ -89,7 +89,7 @@ public class PlayerManager : MonoBehaviour
         // Unity names instances with a "(Clone)" suffix. This check finds a probe added on an
         // earlier use of this pooled car and avoids adding a second one.
         if (!tempc.transform.Find("ProbeRange(Clone)")) {
-            GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/Scene/ProbeRange"), tempc.transform);
+            Instantiate(Resources.Load<GameObject>("Prefab/Scene/ProbeRange"), tempc.transform);
         }
         // The car is the current player before SetBody, so its probe is set up as the player's.
         PlayerInfo.Instance.CurretPlayer = tempc;
@@ -146,8 +146,7 @@ public class PlayerManager : MonoBehaviour
     /// <returns></returns>
     internal ACarPlayer CreatCarFormID(int id) {
         // Gives a pooled car at the origin without colours, a probe or camera targeting.
-        ACarPlayer temp = (ACarPlayer)(Managers[id].Creat(transform,  Vector3.zero, Vector3.zero));
-        return temp;
+        return (ACarPlayer)Managers[id].Creat(transform,  Vector3.zero, Vector3.zero);
     }
     /// <summary>
     /// 产生车模型
@@ -156,8 +155,7 @@ public class PlayerManager : MonoBehaviour
     /// <param name="trans"></param>
     /// <returns></returns>
     internal ACarPlayer CreatCarFormID(int id, Transform trans) {
-        ACarPlayer temp = (ACarPlayer)(Managers[id].Creat(trans, Vector3.zero, Vector3.zero));
-        return temp;
+        return (ACarPlayer)Managers[id].Creat(trans, Vector3.zero, Vector3.zero);
     }
     #endregion
 }

@@ -109,7 +109,6 @@ public class EnemyTable : ATableBase {
     public EnemyTable(String config) {
         string[] temps = config.Split(',');
         _ID = int.Parse(temps[0]);
-        string[] temps1 = temps[1].Split('|');
         // Column 1 is parsed whole, so it must hold a single integer.
         carID = int.Parse(temps[1]);
 
@@ -191,8 +190,6 @@ public class PlayerTable : ATableBase {
     public PlayerTable(String config) {
         string[] temps = config.Split(',');
         _ID = int.Parse(temps[0]);
-        string[] temps1 = temps[1].Split('|');
-             
         // Column 1 is parsed whole, so it must hold a single integer.
         carID = int.Parse(temps[1]);
 

@@ -62,7 +62,7 @@ internal class UI_ChoiceCar : AUIBase
 	{
 		get
 		{
-			string result = string.Empty;
+			string result;
 			if (SDKTool.Instance.IsTranslate())
 			{
 				result = "Thank you for your support!";

@@ -262,7 +262,6 @@ internal class UI_GameStart : AUIBase
                     transform.Find("GetTips").GetChild(4).gameObject.SetActive(true);
                     transform.Find("GetTips").GetChild(0).gameObject.SetActive(true);
 
-                    BasicTween tween4 = transform.Find("GetTips").GetChild(4).GetComponent<BasicTween>();
                     // The flag is cleared so the new-car tip appears only once per unlock.
                     GameInfo.isGetANewCar = false;
                 }
