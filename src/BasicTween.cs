@@ -74,9 +74,8 @@ public class BasicTween : MonoBehaviour
                     transform.localScale = Vector3.Lerp(from, to, curve.Evaluate(Frame));
                     break;
             }
-            // Finish check compares the enum's int value with 0; the callback fires once and is
-            // then cleared.
-            if (Frame == 1 && (int)tweenType == 0)
+            // Only a Once tween finishes; the callback fires once and is then cleared.
+            if (Frame == 1 && tweenType == TweenType.Once)
             {
                 if (OnFinshed != null)
                 {

@@ -11,7 +11,7 @@ internal class Body : AEntity
 
             if (!carModel)
             {
-                carModel = GetComponent<CarModel>(); ;
+                carModel = GetComponent<CarModel>();
             }
             return carModel;
         }

@@ -1,5 +1,5 @@
 /// <summary>
-/// 动画特性，BasicTween以0判断Once
+/// 动画特性
 /// </summary>
 public enum TweenType
 {

@@ -155,7 +155,7 @@ internal class UI_GameStart : AUIBase
         // Task
         isUpdatingTask = false;
 
-        //3. 模式初始化
+        // 模式初始化
         ToggleInit();
 
         // 任务

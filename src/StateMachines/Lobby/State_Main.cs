@@ -95,7 +95,7 @@ namespace StateMachines.Lobby
 		{
 			int count = GameSave.Instance.CheckCount + 1;
 			// SignConfig must hold an entry for CheckCount + 1.
-			GameSave.Instance.DiamondCount += GameDefine.SignConfig[count]; ;
+			GameSave.Instance.DiamondCount += GameDefine.SignConfig[count];
 			// Storing midnight of today means the next claim opens on the following calendar day.
 			GameSave.Instance.LastRewardTime = System.DateTime.Today;
 		}
