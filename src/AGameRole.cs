@@ -442,10 +442,10 @@ internal class AGameRole : AEntity, IItemAchieve
                 // share is the other car's fraction of the combined mass. For example, defence 0.2
                 // against an equal mass at twice Damage_Impulse gives DAMAGE_POINT times 0.8 times
                 // 2 times 0.5.
-                float value = Mathf.Max(0.05f, 1 - defence);
-                float condition = (1 - CarMovement.Rigidbody.mass / (CarMovement.Rigidbody.mass + collision.rigidbody.mass));
+                float armour = Mathf.Max(0.05f, 1 - defence);
+                float massShare = (1 - CarMovement.Rigidbody.mass / (CarMovement.Rigidbody.mass + collision.rigidbody.mass));
                 float impulse = collision.impulse.magnitude / GameDefine.Damage_Impulse;
-                int hpValue = Mathf.RoundToInt(GameDefine.DAMAGE_POINT * value * impulse * condition);
+                int hpValue = Mathf.RoundToInt(GameDefine.DAMAGE_POINT * armour * impulse * massShare);
                 Debug.Log(transform + "--------------" + HP + "---------------" + hpValue);
                 // Ramming an invulnerable player kills outright, whatever the car's stun state.
                 if (role.unDamaged && role is ACarPlayer)

@@ -1216,10 +1216,10 @@ public class AndroidSDK : MonoBehaviour
     public bool JudgeTimeRange()
     {
         int time = System.DateTime.Now.Hour;
-        string array = TIME_RANGE;
+        string timeRange = TIME_RANGE;
         try
         {
-            string[] a = array.Split('|');
+            string[] a = timeRange.Split('|');
             for (int i = 0; i < a.Length; i++)
             {
                 string[] b = a[i].Split('-');

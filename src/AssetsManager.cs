@@ -27,8 +27,8 @@ internal class AssetsManager : MonoBehaviour
         {
             if (instance == null)
             {
-                GameObject eventSystem = new GameObject("AssetsManager");
-                instance = eventSystem.AddComponent<AssetsManager>();
+                GameObject managerObject = new GameObject("AssetsManager");
+                instance = managerObject.AddComponent<AssetsManager>();
             }
 
             return instance;

@@ -36,11 +36,11 @@ public class EnemyManager : MonoBehaviour
                     prefab.transform.Find("Car_Body01/PoliceLight").gameObject.SetActive(true);
 
                     enemy.SetConfig(GameDefine.ENEMY_MAX_HP, enemyTable.Defence);
-                    AMovement rb = prefab.GetComponent<AMovement>();
-                    rb.maxVelocity = new AMovement.Direction(enemyTable.MaxVelocity);
-                    rb.accelerate = new AMovement.Direction(enemyTable.Aecelerate);
-                    rb.decelerate = new AMovement.Direction(enemyTable.Decelerate);
-                    rb.maxTurnAngularVelocity = new AMovement.Direction(enemyTable.MaxTurnAncularVelocity);
+                    AMovement movement = prefab.GetComponent<AMovement>();
+                    movement.maxVelocity = new AMovement.Direction(enemyTable.MaxVelocity);
+                    movement.accelerate = new AMovement.Direction(enemyTable.Aecelerate);
+                    movement.decelerate = new AMovement.Direction(enemyTable.Decelerate);
+                    movement.maxTurnAngularVelocity = new AMovement.Direction(enemyTable.MaxTurnAncularVelocity);
 
                     enemy.CarModel.SetBodyColor(SkinManager.Instance.GetIsPliceCarBodyColor(enemyTable.CarID));
                     // The second colour is a fixed dark tint passed alongside the police roof
@@ -75,11 +75,11 @@ public class EnemyManager : MonoBehaviour
                     prefab.AddComponent<AIController>();
 
                     enemy.SetConfig(GameDefine.PLAYER_MAX_HP, playerTable.Defence);
-                    AMovement rb = prefab.GetComponent<AMovement>();
-                    rb.maxVelocity = new AMovement.Direction(playerTable.MaxVelocity);
-                    rb.accelerate = new AMovement.Direction(playerTable.Aecelerate);
-                    rb.decelerate = new AMovement.Direction(playerTable.Decelerate);
-                    rb.maxTurnAngularVelocity = new AMovement.Direction(playerTable.MaxTurnAncularVelocity);
+                    AMovement movement = prefab.GetComponent<AMovement>();
+                    movement.maxVelocity = new AMovement.Direction(playerTable.MaxVelocity);
+                    movement.accelerate = new AMovement.Direction(playerTable.Aecelerate);
+                    movement.decelerate = new AMovement.Direction(playerTable.Decelerate);
+                    movement.maxTurnAngularVelocity = new AMovement.Direction(playerTable.MaxTurnAncularVelocity);
 
                     int bodyid = GameSave.Instance.GetBodyColor(playerTable.CarID);
                     int roofid = GameSave.Instance.GetRoofColor(playerTable.CarID);
@@ -174,18 +174,18 @@ public class EnemyManager : MonoBehaviour
         switch (GameSave.Instance.PlayGameModel)
         {
             case PlayGameModel.Normal:
-                foreach (var muber in NormalManagers.Keys)
+                foreach (var id in NormalManagers.Keys)
                 {
                     // InUseCars returns a copy, so Destory can remove entries from inUse while
                     // this loop runs.
-                    foreach (var en in InUseCars(muber))
+                    foreach (var en in InUseCars(id))
                         Destory(en);
                 }
                 break;
             case PlayGameModel.Snake:
-                foreach (var muber in SnakeManagers.Keys)
+                foreach (var id in SnakeManagers.Keys)
                 {
-                    foreach (var en in InUseCars(muber))
+                    foreach (var en in InUseCars(id))
                         Destory(en);
                 }
                 break;

@@ -129,10 +129,10 @@ public class ItemManager : MonoBehaviour
         managers[entity.id].Destory(entity);
     }
     internal void DestroyAll() {
-        foreach(var items in managers.Keys) {
+        foreach(var id in managers.Keys) {
             // Loops over a copy, so the loop stays valid if destroying an entity takes it out of
             // inUse.
-            foreach (var item in new List<AEntity>(managers[items].inUse)) {
+            foreach (var item in new List<AEntity>(managers[id].inUse)) {
                 item.DestroyEntity();
             }
         }

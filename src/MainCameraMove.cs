@@ -24,12 +24,12 @@ public class MainCameraMove : MonoBehaviour
     {
         // The strength falls linearly from full at the camera to zero at shakeRange, clamped to
         // 0..1.
-        float distance = 1 - Vector3.Distance(worldPosition, transform.position) / shakeRange;
-        distance = Mathf.Max(0, distance);
-        distance = Mathf.Min(1, distance);
+        float strength = 1 - Vector3.Distance(worldPosition, transform.position) / shakeRange;
+        strength = Mathf.Max(0, strength);
+        strength = Mathf.Min(1, strength);
         // shake is an angle; 5*PI per second of decay lasts shakePower seconds and gives
         // 2.5*shakePower sine periods, ending at sin 0.
-        shake = 5 * shakePower * distance * Mathf.PI;
+        shake = 5 * shakePower * strength * Mathf.PI;
     }
 
     void Update()

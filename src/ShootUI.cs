@@ -57,8 +57,8 @@ public class ShootUI : MonoBehaviour
         transform.Find("Result/Text").GetComponent<Text>().text= GameSave.Instance.BestScore.ToString();
     }
 
-    void ShowCurrentScore(int index)
+    void ShowCurrentScore(int score)
     {
-        transform.Find("Score/Text").GetComponent<Text>().text= index.ToString();
+        transform.Find("Score/Text").GetComponent<Text>().text= score.ToString();
     }
 }

@@ -746,9 +746,9 @@ internal class UI_ChoiceCar : AUIBase
 			Dictionary<int, int> bodycolor = SkinManager.Instance.GetBodyColorIdForId(CurrentHoverCarID);
 			foreach (int colorchoiceID in bodycolor.Keys)
 			{
-				Color angle = SkinManager.Instance.GetColorForId(bodycolor[colorchoiceID]);
+				Color color = SkinManager.Instance.GetColorForId(bodycolor[colorchoiceID]);
 				GameObject cloneObj = GameObject.Instantiate(cloneImage[0], scrolls[0].content);
-				cloneObj.transform.GetChild(0).GetComponent<Image>().color = angle;
+				cloneObj.transform.GetChild(0).GetComponent<Image>().color = color;
 				cloneObj.transform.GetChild(1).gameObject.SetActive(false);
 				cloneObj.name = CurrentHoverCarID + "  :  " + colorchoiceID;
 				cloneObj.SetActive(true);
@@ -774,9 +774,9 @@ internal class UI_ChoiceCar : AUIBase
 			Dictionary<int, int> roofcolor = SkinManager.Instance.GetRoofColorIdForId(CurrentHoverCarID);
 			foreach (int colorchoiceID in roofcolor.Keys)
 			{
-				Color angle = SkinManager.Instance.GetColorForId(roofcolor[colorchoiceID]);
+				Color color = SkinManager.Instance.GetColorForId(roofcolor[colorchoiceID]);
 				GameObject cloneObj = GameObject.Instantiate(cloneImage[2], scrolls[2].content);
-				cloneObj.transform.GetChild(0).GetComponent<Image>().color = angle;
+				cloneObj.transform.GetChild(0).GetComponent<Image>().color = color;
 				cloneObj.transform.GetChild(1).gameObject.SetActive(false);
 				cloneObj.SetActive(true);
 

@@ -92,10 +92,10 @@ internal class UI_GameRounding : AUIBase
     /// <summary>
     /// Shows the hp amount.
     /// </summary>
-    /// <param name="index">Index.</param>
-    public void ShowHp(float index)
+    /// <param name="amount">HP as a fraction of the maximum.</param>
+    public void ShowHp(float amount)
     {
-        HpAmount = index;
+        HpAmount = amount;
     }
 
     /// <summary>
@@ -111,9 +111,9 @@ internal class UI_GameRounding : AUIBase
     /// <summary>
     /// 展示连击信息
     /// </summary>
-    private void ShowCombo(int index)
+    private void ShowCombo(int count)
     {
-        if (index == 0)
+        if (count == 0)
         {
             comboTip.SetActive(false);
             comboCount.text = string.Empty;
@@ -121,7 +121,7 @@ internal class UI_GameRounding : AUIBase
         else
         {
             comboTip.SetActive(true);
-            comboCount.text = "x" + index.ToString();
+            comboCount.text = "x" + count.ToString();
             comboTween.Clear();
             comboTween.Play();
         }
